@@ -84,6 +84,9 @@ public class GamePlay : MonoBehaviour
 			positionText.SetActive (false);
 
 		}
+		if (fadeOnStart && screenFade) {
+			StartCoroutine (ScreenFadeOut (fadeSpeed));
+		}
 	}
 
 	void Update ()

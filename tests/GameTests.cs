@@ -130,11 +130,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RaceScreenHidesRemoveAdsOncePaid ()
+	public void RaceScreenFadesInAndHidesRemoveAdsOncePaid ()
 	{
 		SceneManager.LoadScene (3);
+		Assert.True (Example.race.screenFade.color.a > 0.9f);
 		PlayerPrefs.SetInt ("Ads", 1);
 		Example.RunFrames ();
+		Assert.True (Example.race.screenFade.color.a <= 0);
 		Assert.False (Example.race.removeAds.activeSelf);
 	}
 }
