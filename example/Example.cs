@@ -166,9 +166,7 @@ public static class Example
 			+ " | cash " + PlayerPrefs.GetInt ("CurrentCash") + " gems " + PlayerPrefs.GetInt ("Gems") + " rateUs " + PlayerPrefs.GetInt ("RateUs"));
 		if (race == null)
 			return;
-		Transform tracks = race.tracks.transform;
-		int track = Enumerable.Range (0, tracks.childCount).FirstOrDefault (i => tracks.GetChild (i).gameObject.activeSelf, -1) + 1;
-		Console.WriteLine ("race " + RaceManager.instance._raceState + " | track " + track + " | fade " + race.screenFade.color.a.ToString ("0.00")
+		Console.WriteLine ("race " + RaceManager.instance._raceState + " | track " + Track () + " | fade " + race.screenFade.color.a.ToString ("0.00")
 			+ " | summary cash " + race.finishedFirstCount.text + " gems " + race.gemsEarnedCount.text
 			+ " | drift cash " + race.objectiveCompletedCount.text + " gems " + race.gemsEarnedCountDrift.text);
 		var shown = new[] { ("next", race.nextButton), ("restart", race.restartButton), ("next-drift", race.nextButtonDrift),
@@ -180,7 +178,14 @@ public static class Example
 			Console.WriteLine ("reward: " + Popup (0) + " / " + Popup (1));
 	}
 
-	static string Popup (int index)
+	// The race's track shown, 1-based; 0 when none is.
+	public static int Track ()
+	{
+		Transform tracks = race.tracks.transform;
+		return Enumerable.Range (0, tracks.childCount).FirstOrDefault (i => tracks.GetChild (i).gameObject.activeSelf, -1) + 1;
+	}
+
+	public static string Popup (int index)
 	{
 		return race.reward.transform.GetChild (0).GetChild (index).GetComponent<Text> ().text;
 	}

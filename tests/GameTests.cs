@@ -18,13 +18,6 @@ public class GameTests
 			Example.Command (command);
 	}
 
-	static int Track ()
-	{
-		for (int i = 0; ; i++)
-			if (Example.race.tracks.transform.GetChild (i).gameObject.activeSelf)
-				return i + 1;
-	}
-
 	[Fact]
 	public void StartPlaysMusicMakesAdsManagerAndLoadsMenu ()
 	{
@@ -37,10 +30,10 @@ public class GameTests
 	public void RaceShowsChosenTrackAndPausesMusic ()
 	{
 		Play ("mission 2 1 7");
-		Assert.Equal (7, Track ());
+		Assert.Equal (7, Example.Track ());
 		Assert.False (GameObject.Find ("MenuSound").GetComponent<AudioSource> ().isPlaying);
 		Play ("boss 1");
-		Assert.Equal (9, Track ());
+		Assert.Equal (9, Example.Track ());
 	}
 
 	[Fact]
@@ -123,7 +116,7 @@ public class GameTests
 		Assert.Equal (2, PlayerPrefs.GetInt ("Gems"));
 		Assert.True (Example.race.reward.activeSelf);
 		Play ("video");
-		Assert.Equal ("Oopsss!", Example.race.reward.transform.GetChild (0).GetChild (0).GetComponent<UnityEngine.UI.Text> ().text);
+		Assert.Equal ("Oopsss!", Example.Popup (0));
 		Play ("close");
 		Assert.False (Example.race.reward.activeSelf);
 		Assert.False (Example.race.rewardedVideoButton.activeSelf);
