@@ -17,8 +17,8 @@ public class PrivevioGameScript : MonoBehaviour {
 	/// <summary>
 	/// After the delay, the ads object is created before the menu scene loads.
 	/// </summary>
-	IEnumerator waiter(float w){
-		yield return new WaitForSeconds (w);
+	IEnumerator waiter(float seconds){
+		yield return new WaitForSeconds (seconds);
 		Instantiate (AdsMan);
 		playMenuSound ();
 		SceneManager.LoadScene (1);
